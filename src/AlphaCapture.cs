@@ -22,7 +22,7 @@ public class AlphaCapture : MonoBehaviour
 
     public virtual void renderToScreenTempFunction(int theFrame)
     {
-        // Setting timeScale to 0 pauses the game, and it is not restored here.
+        var theTimeScale = Time.timeScale;
         Time.timeScale = 0;
         var renderToScreenTempTextureHolderMain = new RenderTexture(2048, 1152, 24);
         var renderToScreenTempTextureHolderAlpha = new RenderTexture(2048, 1152, 24);
@@ -44,16 +44,14 @@ public class AlphaCapture : MonoBehaviour
             {
                 var alphaColorCode = alphaTexture2D.GetPixel(x, y);
                 var mainColorCode = tempTexture2D.GetPixel(x, y);
-                // The alpha camera's own alpha channel decides coverage; pixels where it is zero
+                // The alpha camera's red channel decides coverage; pixels where it is zero
                 // keep the alpha camera's colour untouched.
-                var redValue = alphaColorCode.a;
+                var redValue = alphaColorCode.r;
                 if (redValue != 0)
                 {
                     alphaColorCode /= redValue;
                     alphaColorCode.a = redValue;
-                    // Alpha is raised by 0.05 over the alpha camera's value, so 0.5 becomes 0.55;
-                    // Color stores floats, so values above 1 are clamped only when encoded.
-                    mainColorCode.a = (redValue + 0.05f);
+                    mainColorCode.a = redValue;
                     alphaTexture2D.SetPixel(x, y, mainColorCode);
                 }
             }
@@ -75,6 +73,7 @@ public class AlphaCapture : MonoBehaviour
         File.WriteAllBytes("C:/Users/jdoe/Pictures/" + theFrame + ".png", bytes);
         UnityEngine.Object.Destroy(tempTexture2D);
         UnityEngine.Object.Destroy(alphaTexture2D);
+        Time.timeScale = theTimeScale;
     }
 
     public virtual void Main()
