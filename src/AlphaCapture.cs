@@ -70,9 +70,13 @@ public class AlphaCapture : MonoBehaviour
         // The PNG is taken from alphaTexture2D, which holds the main colours only where the alpha
         // camera had coverage.
         var bytes = alphaTexture2D.EncodeToPNG();
+        Directory.CreateDirectory("C:/Users/jdoe/Pictures/");
         File.WriteAllBytes("C:/Users/jdoe/Pictures/" + theFrame + ".png", bytes);
         UnityEngine.Object.Destroy(tempTexture2D);
         UnityEngine.Object.Destroy(alphaTexture2D);
+        mainCam.targetTexture = theAlphaCam.targetTexture = RenderTexture.active = null;
+        UnityEngine.Object.Destroy(renderToScreenTempTextureHolderMain);
+        UnityEngine.Object.Destroy(renderToScreenTempTextureHolderAlpha);
         Time.timeScale = theTimeScale;
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public static class GUI
     {
-        // The label of the button that the host clicks.
         public static string clicked;
 
         public static bool Button(Rect position, string text)
@@ -108,7 +107,7 @@ namespace UnityEngine
 
         public Color[] GetPixels()
         {
-            return (Color[])pixels.Clone();
+            return [.. pixels];
         }
 
         public void SetPixels(Color[] colors)
@@ -116,7 +115,7 @@ namespace UnityEngine
             colors.CopyTo(pixels, 0);
         }
 
-        // Unity's rows run bottom up, a PNG's top down.
+        // Unity's rows run bottom up.
         public byte[] EncodeToPNG()
         {
             var builder = PngBuilder.Create(width, height, true);

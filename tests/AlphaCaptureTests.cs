@@ -7,7 +7,6 @@ public class AlphaCaptureTests
 {
     const string PngPath = "C:/Users/jdoe/Pictures/0.png";
 
-    // Runs the example and reads the PNG's centre.
     static Pixel Capture(params string[] alphaColor)
     {
         string[] colors = ["0.2", "0.4", "0.6", "1", .. alphaColor];
@@ -20,7 +19,7 @@ public class AlphaCaptureTests
     [Fact]
     public void ClickWritesTheMainColoursWhereTheAlphaCameraCovers()
     {
-        Assert.Equal(new Pixel(51, 102, 153, 255, false), Capture("1", "1", "1", "1"));
+        Assert.Equal(new Pixel(51, 102, 153, 128, false), Capture("0.5", "0", "0", "1"));
         File.Delete(PngPath);
         GUI.clicked = null;
         new AlphaCapture().OnGUI();
@@ -28,11 +27,11 @@ public class AlphaCaptureTests
     }
 
     [Fact]
-    public void RedCoverageSetsAlphaAndTheTimeScaleComesBack()
+    public void UncoveredPixelsKeepTheirColourAndNothingStaysSet()
     {
         Time.timeScale = 0.5f;
-        Assert.Equal(new Pixel(51, 102, 153, 128, false), Capture("0.5", "0", "0", "1"));
-        Assert.Equal(0.5f, Time.timeScale);
         Assert.Equal(new Pixel(0, 128, 255, 255, false), Capture("0", "0.5", "1", "1"));
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.Null(RenderTexture.active);
     }
 }
